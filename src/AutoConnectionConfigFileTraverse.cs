@@ -1,17 +1,7 @@
 using System;
 using System.Data;
-using Autodesk.AdvanceSteel.AutoConnection;
-using Autodesk.AdvanceSteel.ConstructionTypes;
-using Autodesk.AdvanceSteel.CADAccess;
-using Autodesk.AdvanceSteel.DotNetRoots.Detailing;
-using Autodesk.AdvanceSteel.Connection;
-using Autodesk.AdvanceSteel.ModelAccess.Connection;
 using System.Windows.Forms;
 using System.Collections;
-using Autodesk.AdvanceSteel.AutoConnectionConfig.Resources;
-using Autodesk.AdvanceSteel.AutoConnectionConfig.Translation;
-using Autodesk.AdvanceSteel.ModelAccess;
-using Autodesk.AdvanceSteel.ModelAccess.Detailing;
 
 namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 {

@@ -1,10 +1,3 @@
-using Autodesk.AdvanceSteel.DotNetRoots.AppInfo;
-using Autodesk.AdvanceSteel.Interactions;
-using Autodesk.AdvanceSteel.Interop;
-using Autodesk.AdvanceSteel.Modelling;
-using Autodesk.AdvanceSteel.ModelSetup;
-using Autodesk.AdvanceSteel.Modeller;
-using Autodesk.AdvanceSteel.Repository.DetailComponents;
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

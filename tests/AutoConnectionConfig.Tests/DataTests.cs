@@ -1,0 +1,80 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Autodesk.AdvanceSteel.AutoConnectionConfig;
+using Xunit;
+
+namespace AutoConnectionConfig.Tests
+{
+    /// <summary>
+    /// The databases, keys and rule lists that every job rests on, through dbReaderUtility and
+    /// MainForm's own loading.
+    /// </summary>
+    public class DataTests
+    {
+        [Fact]
+        public void ThreeSlotsLoadAndMissingTablesAreCreated()
+        {
+            string folder = Host.Fresh();
+            string dwg = Host.Drawing(folder, true);
+            using (MainForm form = new MainForm())
+            {
+                form.DwgFullPathName = dwg;
+                Host.Call(form, "fillDataSetArray");
+                dsAdvanceRepo[] slots = Host.Get<dsAdvanceRepo[]>(form, "dsAdvanceArray");
+
+                Assert.Equal(2, slots[0].AutoConnectionProfiles.Rows.Count);
+                Assert.Equal(4, slots[0].AutoConnectionConfig.Rows.Count);
+                Assert.Equal(3, slots[0].getRuleParamSetItemsTable("BasePlate").Rows.Count);
+                Assert.Equal(0, slots[1].AutoConnectionProfiles.Rows.Count);
+                Assert.Equal(0, slots[2].AutoConnectionCategories.Rows.Count);
+                Assert.True(slots[0].ReadOnly);
+                Assert.False(slots[1].ReadOnly);
+            }
+            string[] missing;
+            Assert.True(dbReaderUtility.isValidDatabase(ASRepository.eDatabase.kUser, out missing));
+            Assert.True(dbReaderUtility.isValidDatabase(ASRepository.eDatabase.kProject, out missing));
+            Assert.Equal(0, Host.Count(Host.User, "AutoConnectionParamSetItems_ClipAngle"));
+        }
+
+        [Fact]
+        public void NewKeysComeFromTheDeveloperRangeOrTheSettingsStart()
+        {
+            Host.Fresh();
+            DataTable table = new DataTable();
+            table.Columns.Add("Key", typeof(int));
+            table.PrimaryKey = new[] { table.Columns[0] };
+            table.Rows.Add(10000);
+            table.Rows.Add(5000);
+
+            int key;
+            dbReaderUtility.getNextAvailableKey(table, out key);
+            Assert.Equal(10001, key);
+
+            Host.Sql(HostLibraries.DataFolder.ControlDatabase, "UPDATE DefaultSettings SET Value = 'PARTNER' WHERE Name = 'ODBC_OwnerKey'");
+            dbReaderUtility.reopenDatabase();
+            dbReaderUtility.getNextAvailableKey(table, out key);
+            Assert.Equal(5001, key);
+
+            for (int i = 5001; i <= 5099; i++)
+                table.Rows.Add(i);
+            dbReaderUtility.getNextAvailableKey(table, out key);
+            Assert.Equal(10001, key);
+        }
+
+        [Fact]
+        public void RuleListsLeaveOutBracingToPlateInAnyCaseAndShearPlateExactly()
+        {
+            Host.Fresh();
+            Host.Sql(Host.Rules, "INSERT INTO AutoConnectionRules VALUES ('BRACINGtoPlate', NULL); INSERT INTO Rules2nd VALUES ('BRACINGtoPlate', 'Upper bracing');"
+                + "INSERT INTO AutoConnectionRules VALUES ('Shearplate', NULL); INSERT INTO Rules2nd VALUES ('Shearplate', 'Shear plate 2');");
+            dbReaderUtility.reopenDatabase();
+
+            Assert.Equal(new[] { "BasePlate", "ClipAngle", "EndPlate" }, dbReaderUtility.Rules.Keys.OrderBy(k => k));
+            Assert.Equal(new[] { "GussetPlate", "Shearplate" }, dbReaderUtility.HRLRules.Keys.OrderBy(k => k));
+            Assert.Equal("Base plate", dbReaderUtility.getJointRunName("BasePlate"));
+            Assert.Equal("Gusset plate", dbReaderUtility.getJointRunName("GussetPlate"));
+            Assert.Equal("Unknown", dbReaderUtility.getJointRunName("Unknown"));
+        }
+    }
+}
