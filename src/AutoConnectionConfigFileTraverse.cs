@@ -341,10 +341,14 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
             int nRes = 1;
 
-            // Only the config row is deleted here. The input set, condition set, order and
-            // parameter rows are handled by their own deleteDependsNotUsedByOther calls.
+            // The config row goes, then the input set, condition set and order that no config of
+            // another category uses, and the config's parameter rows.
             if (m_MyRow.RowState != DataRowState.Deleted)
                 m_MyRow.Delete();
+            m_MyInputSet.deleteDependsNotUsedByOther(ref source, categKey);
+            m_MyCondSet.deleteDependsNotUsedByOther(ref source, categKey);
+            m_MyObjectsOrder.deleteDependsNotUsedByOther(ref source, categKey);
+            m_ParamSet.deleteDependsNotUsedByOther(ref source);
 
 
             return nRes;

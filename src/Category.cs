@@ -199,6 +199,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
         ((DataGridViewCustomButtonCell)dataGridView1.Rows[pos].Cells[5]).Enabled = !bDisableRulBtn;
       }
 
+      dataGridView1.RefreshEdit();
       enableToolStripBtns();
     }
 

@@ -270,6 +270,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                     }
                     break;
             }
+            dataGridView1.RefreshEdit();
             enableToolStripBtns();
         }
         void delBtn_Click(object sender, EventArgs e)

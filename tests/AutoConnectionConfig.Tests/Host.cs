@@ -31,6 +31,21 @@ namespace AutoConnectionConfig.Tests
 
         public static string User { get { return HostLibraries.DataFolder.UserDatabase; } }
 
+        /// <summary>
+        /// The user database with every table and row of the vendor's, so that it holds a
+        /// writable copy of the rules.
+        /// </summary>
+        public static void SeedUser()
+        {
+            string[] tables = (string[])typeof(dbReaderUtility).GetField("m_tablesName", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (string table in tables)
+                DbTools.createTable(table, ASRepository.eDatabase.kUser);
+            using (var connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(ASRepository.eDatabase.kUser))
+                dbReaderUtility.createJointTables(connection);
+            Sql(User, "ATTACH DATABASE '" + Rules + "' AS vendor;" + string.Concat(tables.Concat(new[] { "AutoConnectionParamSetItems_BasePlate" })
+                .Select(table => "INSERT INTO " + table + " SELECT * FROM vendor." + table + ";")));
+        }
+
         /// <summary>A drawing file, with its project database made from the template and registered when asked.</summary>
         public static string Drawing(string folder, bool withProject)
         {
@@ -71,7 +86,10 @@ namespace AutoConnectionConfig.Tests
 
         public static T Get<T>(object owner, string field)
         {
-            return (T)owner.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            Type type = owner.GetType();
+            while (type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+                type = type.BaseType;
+            return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         public static object Call(object owner, string method, params object[] args)
@@ -103,22 +121,38 @@ namespace AutoConnectionConfig.Tests
             return node;
         }
 
+        /// <summary>Clicks a tool strip button, which the user can do only while it is enabled.</summary>
         public static void Click(object owner, string button)
         {
-            Get<ToolStripItem>(owner, button).PerformClick();
+            ToolStripItem item = Get<ToolStripItem>(owner, button);
+            Xunit.Assert.True(item.Enabled && item.Owner.Enabled, button + " is disabled");
+            item.PerformClick();
             Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Answers the next file dialog with a path, as the user types it and clicks Open or Save.
+        /// </summary>
+        public static void AnswerFile(string path)
+        {
+            Answer<Form>(dialog =>
+            {
+                FileDialog files = Get<FileDialog>(dialog, "owner");
+                Get<ComboBox>(files, "fileNameComboBox").Text = path;
+                Get<Button>(files, "openSaveButton").PerformClick();
+            }, "DialogForm");
         }
 
         /// <summary>
         /// Runs handler on the first visible form of type T that opens from now on (a modal
         /// dialog of the job), once.
         /// </summary>
-        public static void Answer<T>(Action<T> handler) where T : Form
+        public static void Answer<T>(Action<T> handler, string typeName = null) where T : Form
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += delegate
             {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal && (typeName == null || f.GetType().Name == typeName));
                 if (dialog == null)
                     return;
                 timer.Stop();
