@@ -261,6 +261,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             if (m_bAstorRulesDatabaseCriticalError) return;
 
             treeView1.BeginUpdate();
+            treeView1.SelectedNode = null;
             treeView1.Nodes.Clear();
             treeView1.Nodes.Add("[-]", "[-]", 0, 0);
 

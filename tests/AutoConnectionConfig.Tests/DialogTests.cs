@@ -442,7 +442,7 @@ namespace AutoConnectionConfig.Tests
                 Host.Select(form, "User");
                 Host.AnswerFile(file);
                 Host.Click(form, "importStripButton");
-                Assert.Equal(new[] { "Standard", "Filter" }, Texts(Host.Select(form, "User")));
+                Assert.Equal(new[] { "Standard", "Filter" }, Texts(Host.Get<TreeView>(form, "treeView1").Nodes[0].Nodes[1]));
                 Host.Get<Button>(form, "btnOK").PerformClick();
             }
             Assert.Equal(2L, Host.Count(Host.User, "AutoConnectionProfiles", "Owner = 'USER'"));
