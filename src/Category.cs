@@ -199,7 +199,8 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
         ((DataGridViewCustomButtonCell)dataGridView1.Rows[pos].Cells[5]).Enabled = !bDisableRulBtn;
       }
 
-      dataGridView1.RefreshEdit();
+      dataGridView1.CancelEdit();
+      dataGridView1.BeginEdit(false);
       enableToolStripBtns();
     }
 
@@ -396,6 +397,8 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
       dataGridView1.ClearSelection();
       dataGridView1.Rows[pos].Selected = true;
       dataGridView1.CurrentCell = dataGridView1.Rows[pos].Cells[1];
+      dataGridView1.CancelEdit();
+      dataGridView1.BeginEdit(false);
       enableToolStripBtns();
 
       setChanged();

@@ -270,7 +270,8 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                     }
                     break;
             }
-            dataGridView1.RefreshEdit();
+            dataGridView1.CancelEdit();
+            dataGridView1.BeginEdit(false);
             enableToolStripBtns();
         }
         void delBtn_Click(object sender, EventArgs e)
@@ -364,6 +365,8 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 strInputSetCondName,
                 getRuleRunName(strRuleInternalName),
                 strComment);
+            dataGridView1.CancelEdit();
+            dataGridView1.BeginEdit(false);
             enableToolStripBtns();
             setChanged();
             dataGridView1.ResumeLayout();

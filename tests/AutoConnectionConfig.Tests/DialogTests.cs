@@ -265,6 +265,7 @@ namespace AutoConnectionConfig.Tests
 
                 Host.Select(form, "User", "Standard", "Beam to column");
                 Host.Click(settings, "addBtn");
+                Pick(grid, 0, 4, "Light column");
 
                 Host.Select(form, "User", "Standard", "Column base", "Base plate");
                 Assert.Equal(new[] { "Heavy column" }, Column(grid, 4));
@@ -277,7 +278,7 @@ namespace AutoConnectionConfig.Tests
             Assert.Equal(2, Host.Scalar(Host.User, "SELECT RuleParamKey FROM AutoConnectionRuleSettingsGeneral WHERE [Key] = 1"));
             Assert.Equal(1L, Host.Count(Host.User, "AutoConnectionRuleSettingsGeneral", "RuleInternalName = 'GussetPlate' AND RuleParamKey = -1"));
             Assert.Equal(0L, Host.Count(Host.User, "AutoConnectionRuleSettingsProfiles"));
-            Assert.Equal(1L, Host.Count(Host.User, "AutoConnectionRuleSettingsCategories", "Category = 1 AND RuleParamKey = -1"));
+            Assert.Equal(1L, Host.Count(Host.User, "AutoConnectionRuleSettingsCategories", "Category = 1 AND RuleInternalName = 'BasePlate' AND RuleParamKey = 1"));
             Assert.Equal(1L, Host.Count(Host.User, "AutoConnectionRuleSettingsConfigurations", "Category = 2 AND RuleInternalName = 'BasePlate' AND RuleParamKey = 1 AND InputSetConds = 2 AND OwnerText = 'USER'"));
         }
     
