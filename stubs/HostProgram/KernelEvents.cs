@@ -50,7 +50,7 @@ namespace HostProgram
         /// <summary>
         /// A name already written gets the new value in its place.
         /// </summary>
-        public void Write(object value, string name)
+        private void Write(object value, string name)
         {
             int index = m_data.IndexOf(name);
             if (index >= 0 && index % 2 == 0)

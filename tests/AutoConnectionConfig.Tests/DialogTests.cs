@@ -82,11 +82,8 @@ namespace AutoConnectionConfig.Tests
         [Fact]
         public void UseHandsTheProfileAndCategoryToTheHost()
         {
-            string folder = Host.Fresh();
-            StringWriter output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            try
+            Host.Fresh();
+            string[] lines = Host.Output(() =>
             {
                 using (MainForm form = Host.Open(null, new HostProgram.KernelEvents()))
                 {
@@ -96,17 +93,19 @@ namespace AutoConnectionConfig.Tests
                     Assert.Equal(ExitStatus.eUseConfiguration, form.ExitStatus);
                     Host.Select(form, "Advance", "Standard", "Column base");
                     Host.Get<Button>(form, "btnUse").PerformClick();
-                    Host.Click(form, "helpStripButton");
                 }
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Equal(new[] { "Host: apply profile 1 of database 0", "Host: apply category 2 of database 0", "Host help: topic _AutoConnectionConfig" },
-                output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries));
+            });
+            Assert.Equal(new[] { "Host: apply profile 1 of database 0", "Host: apply category 2 of database 0" }, lines);
         }
-    
+
+        [Fact]
+        public void HelpOpensTheDialogsTopic()
+        {
+            Host.Fresh();
+            using (MainForm form = Host.Open(null))
+                Assert.Equal(new[] { "Host help: topic _AutoConnectionConfig" }, Host.Output(() => Host.Click(form, "helpStripButton")));
+        }
+
         static DataGridView Grid(MainForm form, string control)
         {
             return Host.Get<DataGridView>(Host.Get<UserControl>(form, control), "dataGridView1");
@@ -211,26 +210,15 @@ namespace AutoConnectionConfig.Tests
         {
             string folder = Host.Fresh();
             string dwg = Host.Drawing(folder, false);
-            StringWriter output = new StringWriter();
-            TextWriter console = Console.Out;
-            Console.SetOut(output);
-            ExitStatus status;
-            try
+            ExitStatus status = ExitStatus.eOk;
+            Host.Answer<MainForm>(form =>
             {
-                Host.Answer<MainForm>(form =>
-                {
-                    Host.Click(form, "toolStripButton1");
-                    Host.Select(form, "Advance", "Standard");
-                    Host.Get<Button>(form, "btnUse").PerformClick();
-                    form.Close();
-                });
-                status = HostProgram.Program.Run(dwg, new HostProgram.KernelEvents());
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.Equal("Host: apply profile 1 of database 0", output.ToString().Trim());
+                Host.Click(form, "toolStripButton1");
+                Host.Select(form, "Advance", "Standard");
+                Host.Get<Button>(form, "btnUse").PerformClick();
+                form.Close();
+            });
+            Assert.Equal(new[] { "Host: apply profile 1 of database 0" }, Host.Output(() => status = HostProgram.Program.Run(dwg, new HostProgram.KernelEvents())));
             Assert.Equal(ExitStatus.eUseConfiguration, status);
         }
     

@@ -97,6 +97,23 @@ namespace AutoConnectionConfig.Tests
             return owner.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(owner, args);
         }
 
+        /// <summary>What an action writes to the console, by line.</summary>
+        public static string[] Output(Action action)
+        {
+            StringWriter output = new StringWriter();
+            TextWriter console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString().Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
         /// <summary>MainForm built and shown as RunDialog builds it.</summary>
         public static MainForm Open(string dwg, HostProgram.KernelEvents kernelEvents = null)
         {
