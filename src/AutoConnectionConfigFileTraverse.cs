@@ -1268,7 +1268,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 for (int i = 0; i < m_ItemsChild.Count; i++)
                 {
                     DataRow currentRow = (DataRow)m_ItemsChild[i];
-                    nAtKey += i;
+                    dbReaderUtility.getNextAvailableKey(ParamSetTable, out nAtKey);
                     // Each copied row points to nNewKey. FilerVersion, NameOnFiler, ParamType,
                     // Value and Override are copied unchanged.
                     dbReaderUtility.AddAutoConnectionParamSetItemsRow(ParamSetTable,

@@ -496,5 +496,29 @@ namespace AutoConnectionConfig.Tests
             }
             Assert.Equal(1L, Host.Count(Host.Rules, "AutoConnectionConfig", "[Key] = 5 AND Category = 1 AND OwnerText = 'DSC'"));
         }
+    
+        [Fact]
+        public void ASecondCopyReusesTheSetsByNameAndGetsItsOwnParameterRows()
+        {
+            Host.Fresh();
+            using (MainForm form = Host.Open(null))
+            {
+                Host.Click(form, "toolStripButton1");
+                foreach (string name in new[] { "Base one", "Base two" })
+                {
+                    Host.Select(form, "Advance", "Standard", "Column base");
+                    Host.Answer<Copy>(dialog => Type(dialog, name));
+                    Host.Click(form, "copyStripButton");
+                }
+                Assert.Equal(new[] { "Base one", "Base two" }, Texts(Host.Select(form, "User", "Standard")));
+                Host.Get<Button>(form, "btnApply").PerformClick();
+            }
+            Assert.Equal(1L, Host.Count(Host.User, "AutoConnectionProfiles"));
+            Assert.Equal(2L, Host.Count(Host.User, "AutoConnectionConfig"));
+            Assert.Equal(2L, Host.Count(Host.User, "AutoConnectionInputSet"));
+            Assert.Equal(2L, Host.Count(Host.User, "AutoConnectionGeomConditions"));
+            Assert.Equal(6L, Host.Count(Host.User, "AutoConnectionParamSetItems_BasePlate"));
+            Assert.Equal(2L, Host.Count(Host.User, "AutoConnectionParamSetItems_BasePlate", "NameOnFiler = 'AnchorCount'"));
+        }
     }
 }
