@@ -199,6 +199,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
         ((DataGridViewCustomButtonCell)dataGridView1.Rows[pos].Cells[5]).Enabled = !bDisableRulBtn;
       }
 
+      // An edit that began on a row before its values were set starts again on them.
       dataGridView1.CancelEdit();
       dataGridView1.BeginEdit(false);
       enableToolStripBtns();
@@ -397,6 +398,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
       dataGridView1.ClearSelection();
       dataGridView1.Rows[pos].Selected = true;
       dataGridView1.CurrentCell = dataGridView1.Rows[pos].Cells[1];
+      // An edit that began on a row before its values were set starts again on them.
       dataGridView1.CancelEdit();
       dataGridView1.BeginEdit(false);
       enableToolStripBtns();

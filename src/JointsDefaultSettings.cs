@@ -270,6 +270,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                     }
                     break;
             }
+            // An edit that began on a row before its values were set starts again on them.
             dataGridView1.CancelEdit();
             dataGridView1.BeginEdit(false);
             enableToolStripBtns();
@@ -365,6 +366,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 strInputSetCondName,
                 getRuleRunName(strRuleInternalName),
                 strComment);
+            // An edit that began on a row before its values were set starts again on them.
             dataGridView1.CancelEdit();
             dataGridView1.BeginEdit(false);
             enableToolStripBtns();

@@ -261,6 +261,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             if (m_bAstorRulesDatabaseCriticalError) return;
 
             treeView1.BeginUpdate();
+            // The selection goes with the old nodes, so nothing acts on a node no longer in the tree.
             treeView1.SelectedNode = null;
             treeView1.Nodes.Clear();
             treeView1.Nodes.Add("[-]", "[-]", 0, 0);
