@@ -60,6 +60,15 @@ namespace AutoConnectionConfig.Tests
                 table.Rows.Add(i);
             dbReaderUtility.getNextAvailableKey(table, out key);
             Assert.Equal(10001, key);
+
+            DataTable items = new DataTable();
+            items.Columns.Add("Key", typeof(int));
+            items.Columns.Add("SubKey", typeof(int));
+            items.PrimaryKey = new[] { items.Columns[0], items.Columns[1] };
+            items.Rows.Add(5000, 1);
+            items.Rows.Add(5001, 2);
+            dbReaderUtility.getNextAvailableKeyWithSubKey(items, out key);
+            Assert.Equal(5001, key);
         }
 
         [Fact]
@@ -75,6 +84,73 @@ namespace AutoConnectionConfig.Tests
             Assert.Equal("Base plate", dbReaderUtility.getJointRunName("BasePlate"));
             Assert.Equal("Gusset plate", dbReaderUtility.getJointRunName("GussetPlate"));
             Assert.Equal("Unknown", dbReaderUtility.getJointRunName("Unknown"));
+        }
+    
+        [Fact]
+        public void CommentListsComeFromTheRulesTableWhenItHasOne()
+        {
+            Host.Fresh();
+            Dictionary<int, string> comments;
+            dbReaderUtility.getRuleCommentList("BasePlate", out comments);
+            Assert.Equal(new[] { "Light column", "Heavy column" }, comments.OrderBy(c => c.Key).Select(c => c.Value));
+            foreach (string rule in new[] { "EndPlate", "ClipAngle", "Unknown" })
+            {
+                dbReaderUtility.getRuleCommentList(rule, out comments);
+                Assert.Empty(comments);
+            }
+        }
+
+        [Fact]
+        public void ProjectPathsAndTablesFollowTheirRules()
+        {
+            string folder = Host.Fresh();
+            string dwg = System.IO.Path.Combine(folder, "hall.dwg");
+            Assert.Null(DbTools.getProjectDatabasePath(dwg));
+            Assert.Null(DbTools.getProjectDatabasePath("hall.dwg"));
+            System.IO.File.WriteAllText(dwg, "");
+            Assert.Equal(System.IO.Path.Combine(folder, "hall.sqlite"), DbTools.getProjectDatabasePath(dwg));
+
+            string file = System.IO.Path.Combine(folder, "x.sqlite");
+            System.IO.File.Copy(HostLibraries.DataFolder.Template, file);
+            ASRepository.DbFile dbFile = new ASRepository.DbFile(file);
+            Assert.False(DbTools.createTable("AutoConnectionCategories"));
+            Assert.False(DbTools.createTable("Unknown", ASRepository.eDatabase.kX, dbFile));
+            Assert.True(DbTools.createTable("AutoConnectionCategories", ASRepository.eDatabase.kX, dbFile));
+            Assert.False(DbTools.createTable("AutoConnectionCategories", ASRepository.eDatabase.kX, dbFile));
+            string[] missing;
+            Assert.False(dbReaderUtility.isValidDatabase(dbFile, out missing));
+            Assert.Equal(16, missing.Length);
+            Assert.Contains("AutoConnectionCategoriesItems", missing);
+        }
+
+        [Fact]
+        public void NameDialogsRefuseNamesAlreadyUsedWhereTheyGo()
+        {
+            Host.Fresh();
+            Dictionary<int, string> names = new Dictionary<int, string> { { 1, "Standard" }, { 2, "Filter" } };
+            using (RenameProfile rename = new RenameProfile(names, -1))
+            {
+                Assert.Equal("", rename.ProfileName);
+                Assert.False(Host.Get<System.Windows.Forms.Button>(rename, "btnOk").Enabled);
+            }
+            using (RenameProfile rename = new RenameProfile(names, 1))
+            {
+                System.Windows.Forms.Button ok = Host.Get<System.Windows.Forms.Button>(rename, "btnOk");
+                Assert.Equal("Standard", rename.ProfileName);
+                Assert.True(ok.Enabled);
+                Host.Get<System.Windows.Forms.TextBox>(rename, "txtName").Text = "Filter";
+                Assert.False(ok.Enabled);
+            }
+            using (Copy copy = new Copy(new Dictionary<int, string>(), names, "Standard"))
+            {
+                System.Windows.Forms.Button ok = Host.Get<System.Windows.Forms.Button>(copy, "btnOk");
+                Host.Get<System.Windows.Forms.RadioButton>(copy, "radioButton1").PerformClick();
+                Assert.True(ok.Enabled);
+                Assert.Equal(ASRepository.eDatabase.kUser, copy.Destination);
+                Host.Get<System.Windows.Forms.RadioButton>(copy, "radioButton2").PerformClick();
+                Assert.False(ok.Enabled);
+                Assert.Equal(ASRepository.eDatabase.kProject, copy.Destination);
+            }
         }
     }
 }
