@@ -85,7 +85,7 @@ namespace AutoConnectionConfig.Tests
             Assert.Equal("Gusset plate", dbReaderUtility.getJointRunName("GussetPlate"));
             Assert.Equal("Unknown", dbReaderUtility.getJointRunName("Unknown"));
         }
-    
+
         [Fact]
         public void CommentListsComeFromTheRulesTableWhenItHasOne()
         {

@@ -56,9 +56,8 @@ namespace AutoConnectionConfig.Tests
         public void BrowseListsChildrenAndDoubleClickSelectsTheirNode()
         {
             Host.Fresh();
-            using (MainForm form = Host.Open(null))
+            using (MainForm form = Host.OpenConfigurations(null))
             {
-                Host.Click(form, "toolStripButton1");
                 ListView list = Host.Get<ListView>(form, "listView1");
                 Host.Select(form, "Advance");
                 Assert.True(list.Visible);
@@ -85,9 +84,8 @@ namespace AutoConnectionConfig.Tests
             Host.Fresh();
             string[] lines = Host.Output(() =>
             {
-                using (MainForm form = Host.Open(null, new HostProgram.KernelEvents()))
+                using (MainForm form = Host.OpenConfigurations(null, new HostProgram.KernelEvents()))
                 {
-                    Host.Click(form, "toolStripButton1");
                     Host.Select(form, "Advance", "Standard");
                     Host.Click(form, "useStripButton");
                     Assert.Equal(ExitStatus.eUseConfiguration, form.ExitStatus);
@@ -134,9 +132,8 @@ namespace AutoConnectionConfig.Tests
         {
             Host.Fresh();
             Host.SeedUser();
-            using (MainForm form = Host.Open(null))
+            using (MainForm form = Host.OpenConfigurations(null))
             {
-                Host.Click(form, "toolStripButton1");
                 Host.Select(form, "User", "Standard", "Beam to column");
                 Category category = Host.Get<Category>(form, "ctrlCategory");
                 DataGridView grid = Grid(form, "ctrlCategory");
@@ -174,15 +171,14 @@ namespace AutoConnectionConfig.Tests
             Assert.Equal(0L, Host.Count(Host.User, "AutoConnectionConfig", "[Key] = 2"));
             Assert.Equal(1L, Host.Count(Host.User, "AutoConnectionConfig", "[Key] = 10000 AND Category = 1 AND InputSet = 1 AND OwnerText = 'USER'"));
         }
-    
+
         [Fact]
         public void RuleParametersFromTheHostPagesLandInTheRuleTable()
         {
             Host.Fresh();
             Host.SeedUser();
-            using (MainForm form = Host.Open(null, new HostProgram.KernelEvents()))
+            using (MainForm form = Host.OpenConfigurations(null, new HostProgram.KernelEvents()))
             {
-                Host.Click(form, "toolStripButton1");
                 Host.Select(form, "User", "Standard", "Column base");
                 DataGridView grid = Grid(form, "ctrlCategory");
                 SelectRow(grid, 0);
@@ -221,7 +217,7 @@ namespace AutoConnectionConfig.Tests
             Assert.Equal(new[] { "Host: apply profile 1 of database 0" }, Host.Output(() => status = HostProgram.Program.Run(dwg, new HostProgram.KernelEvents())));
             Assert.Equal(ExitStatus.eUseConfiguration, status);
         }
-    
+
         static string[] Column(DataGridView grid, int column)
         {
             return grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[column].Value).ToArray();
@@ -269,7 +265,7 @@ namespace AutoConnectionConfig.Tests
             Assert.Equal(1L, Host.Count(Host.User, "AutoConnectionRuleSettingsCategories", "Category = 1 AND RuleInternalName = 'BasePlate' AND RuleParamKey = 1"));
             Assert.Equal(1L, Host.Count(Host.User, "AutoConnectionRuleSettingsConfigurations", "Category = 2 AND RuleInternalName = 'BasePlate' AND RuleParamKey = 1 AND InputSetConds = 2 AND OwnerText = 'USER'"));
         }
-    
+
         static void Type(Form dialog, string text, bool ok = true)
         {
             Host.Get<TextBox>(dialog, "txtName").Text = text;
@@ -283,9 +279,8 @@ namespace AutoConnectionConfig.Tests
         {
             Host.Fresh();
             Host.SeedUser();
-            using (MainForm form = Host.Open(null))
+            using (MainForm form = Host.OpenConfigurations(null))
             {
-                Host.Click(form, "toolStripButton1");
                 Host.Select(form, "Advance", "Standard");
                 Assert.False(Host.Get<ToolStripButton>(form, "propertiesStripButton").Enabled);
 
@@ -304,16 +299,15 @@ namespace AutoConnectionConfig.Tests
             }
             Assert.Equal("Renamed", Host.Scalar(Host.User, "SELECT RunName FROM AutoConnectionProfiles WHERE [Key] = 1"));
         }
-    
+
         [Fact]
         public void CopyToTheUserAndToANewProjectDatabase()
         {
             string folder = Host.Fresh();
             string dwg = Host.Drawing(folder, false);
             string project = DbTools.getProjectDatabasePath(dwg);
-            using (MainForm form = Host.Open(dwg))
+            using (MainForm form = Host.OpenConfigurations(dwg))
             {
-                Host.Click(form, "toolStripButton1");
                 Host.Select(form, "Advance", "Standard");
                 Host.Answer<Copy>(dialog =>
                 {
@@ -348,19 +342,10 @@ namespace AutoConnectionConfig.Tests
             Assert.Equal(1L, Host.Count(project, "AutoConnectionInputObjectCondItems", "Condition = (SELECT [Key] FROM AutoConnectionGeomConditions WHERE RunName = 'Vertical')"));
             Assert.Equal(3L, Host.Count(project, "AutoConnectionParamSetItems_BasePlate", "ConfigKey = (SELECT [Key] FROM AutoConnectionConfig)"));
         }
-    
+
         static string Keys(string database, string table)
         {
-            using (var connection = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + database))
-            using (var command = new Mono.Data.Sqlite.SqliteCommand("SELECT DISTINCT [Key] FROM " + table + " ORDER BY [Key]", connection))
-            {
-                connection.Open();
-                var keys = new System.Collections.Generic.List<string>();
-                using (var reader = command.ExecuteReader())
-                    while (reader.Read())
-                        keys.Add(reader[0].ToString());
-                return string.Join(",", keys);
-            }
+            return (string)Host.Scalar(database, "SELECT IFNULL(GROUP_CONCAT(k), '') FROM (SELECT DISTINCT [Key] AS k FROM " + table + " ORDER BY k)");
         }
 
         [Fact]
@@ -368,9 +353,8 @@ namespace AutoConnectionConfig.Tests
         {
             Host.Fresh();
             Host.SeedUser();
-            using (MainForm form = Host.Open(null))
+            using (MainForm form = Host.OpenConfigurations(null))
             {
-                Host.Click(form, "toolStripButton1");
                 Host.Select(form, "User", "Standard", "Column base");
                 Host.Click(form, "deleteStripButton");
                 Assert.Equal(new[] { "Beam to column" }, Texts(Host.Get<TreeView>(form, "treeView1").SelectedNode));
@@ -393,16 +377,15 @@ namespace AutoConnectionConfig.Tests
             Assert.Equal("2", Keys(Host.User, "AutoConnectionObjectsOrderForJoints"));
             Assert.Equal("", Keys(Host.User, "AutoConnectionParamSetItems_BasePlate"));
         }
-    
+
         [Fact]
         public void ExportWritesAProfileAndACategoryToNewFiles()
         {
             string folder = Host.Fresh();
             string profileFile = Path.Combine(folder, "profile.sqlite");
             string categoryFile = Path.Combine(folder, "category.sqlite");
-            using (MainForm form = Host.Open(null))
+            using (MainForm form = Host.OpenConfigurations(null))
             {
-                Host.Click(form, "toolStripButton1");
                 Host.Select(form, "Advance", "Standard");
                 Host.AnswerFile(profileFile);
                 Host.Click(form, "exportStripButton");
@@ -425,9 +408,8 @@ namespace AutoConnectionConfig.Tests
             string folder = Host.Fresh();
             string file = Path.Combine(folder, "rules.sqlite");
             File.Copy(Host.Rules, file);
-            using (MainForm form = Host.Open(null))
+            using (MainForm form = Host.OpenConfigurations(null))
             {
-                Host.Click(form, "toolStripButton1");
                 Host.Select(form, "User");
                 Host.AnswerFile(file);
                 Host.Click(form, "importStripButton");
@@ -438,15 +420,14 @@ namespace AutoConnectionConfig.Tests
             Assert.Equal(3L, Host.Count(Host.User, "AutoConnectionCategories"));
             Assert.Equal(4L, Host.Count(Host.User, "AutoConnectionConfig"));
         }
-    
+
         [Fact]
         public void CancelLeavesTheFilesAndApplyWritesThem()
         {
             Host.Fresh();
             Host.SeedUser();
-            using (MainForm form = Host.Open(null))
+            using (MainForm form = Host.OpenConfigurations(null))
             {
-                Host.Click(form, "toolStripButton1");
                 Host.Select(form, "User", "Standard", "Column base");
                 Host.Click(form, "deleteStripButton");
                 Assert.False(Host.Get<Button>(form, "btnUse").Enabled);
@@ -455,9 +436,8 @@ namespace AutoConnectionConfig.Tests
             }
             Assert.Equal(2L, Host.Count(Host.User, "AutoConnectionCategories", "Profile = 1"));
 
-            using (MainForm form = Host.Open(null))
+            using (MainForm form = Host.OpenConfigurations(null))
             {
-                Host.Click(form, "toolStripButton1");
                 Host.Select(form, "User", "Standard", "Column base");
                 Host.Click(form, "deleteStripButton");
                 Button apply = Host.Get<Button>(form, "btnApply");
@@ -472,9 +452,8 @@ namespace AutoConnectionConfig.Tests
         public void TheVendorDatabaseIsWritableOnlyForItsOwnerWhoseKeysComeFromItsRange()
         {
             Host.Fresh();
-            using (MainForm form = Host.Open(null))
+            using (MainForm form = Host.OpenConfigurations(null))
             {
-                Host.Click(form, "toolStripButton1");
                 Host.Select(form, "Advance", "Standard");
                 Assert.False(Host.Get<ToolStripButton>(form, "deleteStripButton").Enabled);
                 Assert.True(Host.Get<ToolStripButton>(form, "copyStripButton").Enabled);
@@ -483,9 +462,8 @@ namespace AutoConnectionConfig.Tests
             }
 
             Host.Sql(HostLibraries.DataFolder.ControlDatabase, "UPDATE DefaultSettings SET Value = 'DSC' WHERE Name = 'ODBC_OwnerKey'");
-            using (MainForm form = Host.Open(null))
+            using (MainForm form = Host.OpenConfigurations(null))
             {
-                Host.Click(form, "toolStripButton1");
                 Host.Select(form, "Advance", "Standard");
                 Assert.True(Host.Get<ToolStripButton>(form, "deleteStripButton").Enabled);
                 Host.Select(form, "Advance", "Standard", "Beam to column");
@@ -496,14 +474,13 @@ namespace AutoConnectionConfig.Tests
             }
             Assert.Equal(1L, Host.Count(Host.Rules, "AutoConnectionConfig", "[Key] = 5 AND Category = 1 AND OwnerText = 'DSC'"));
         }
-    
+
         [Fact]
         public void ASecondCopyReusesTheSetsByNameAndGetsItsOwnParameterRows()
         {
             Host.Fresh();
-            using (MainForm form = Host.Open(null))
+            using (MainForm form = Host.OpenConfigurations(null))
             {
-                Host.Click(form, "toolStripButton1");
                 foreach (string name in new[] { "Base one", "Base two" })
                 {
                     Host.Select(form, "Advance", "Standard", "Column base");

@@ -126,6 +126,14 @@ namespace AutoConnectionConfig.Tests
             return form;
         }
 
+        /// <summary>MainForm as Open gives it, switched to the configurations view.</summary>
+        public static MainForm OpenConfigurations(string dwg, HostProgram.KernelEvents kernelEvents = null)
+        {
+            MainForm form = Open(dwg, kernelEvents);
+            Click(form, "toolStripButton1");
+            return form;
+        }
+
         /// <summary>The tree node at the path of texts under the root, selected.</summary>
         public static TreeNode Select(MainForm form, params string[] path)
         {
