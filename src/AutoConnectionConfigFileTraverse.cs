@@ -465,8 +465,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
         {
             int nRes = 1;
 
-            // The "Items" column controls how many item columns are read, but only Item1 to Item4
-            // are mapped. For i of 4 or more, nItemKey stays -1 and FindByKey is called with -1.
+            // The "Items" column controls how many of the item columns Item1 to Item7 are read.
             for (int i = 0; (i < (int)m_MyRow["Items"]) && (nRes == 1); i++)
             {
                 int nItemKey = -1;
@@ -482,6 +481,15 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 else
                             if (i == 3)
                     nItemKey = (int)m_MyRow["Item4"];
+                else
+                                if (i == 4)
+                    nItemKey = (int)m_MyRow["Item5"];
+                else
+                                    if (i == 5)
+                    nItemKey = (int)m_MyRow["Item6"];
+                else
+                                        if (i == 6)
+                    nItemKey = (int)m_MyRow["Item7"];
 
                 DataTable InputObjectsTable = source.AutoConnectionInputObjects;
                 if (InputObjectsTable != null)
@@ -1222,9 +1230,10 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 {
                     DataRow currentRow = ParamSetTable.Rows[i];
                     // The parameter table holds rows for every config of the rule. Only those
-                    // whose ConfigKey equals the source config key are kept. Deleted rows are not
-                    // filtered out here.
-                    if ((int)currentRow["ConfigKey"] == m_nSourceConfigKey)
+                    // whose ConfigKey equals the source config key are kept. Deleted rows are
+                    // skipped.
+                    if (currentRow.RowState != DataRowState.Deleted &&
+                        (int)currentRow["ConfigKey"] == m_nSourceConfigKey)
                     {
                         m_ItemsChild.Add(currentRow);
                     }

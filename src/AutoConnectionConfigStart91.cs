@@ -66,8 +66,10 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 			NativeWindow nativeWindow = new NativeWindow();
 			nativeWindow.AssignHandle(parentHWND);
 			mainForm.ShowDialog(nativeWindow);
+			nativeWindow.ReleaseHandle();
 			// ShowDialog blocks until the dialog closes, so the form's final status is ready here.
 			this.m_ExitStatus = mainForm.ExitStatus;
+			mainForm.Dispose();
 		}
 
 		private string m_strDwgFullPathName;

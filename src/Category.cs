@@ -37,8 +37,9 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
       // add
       DataGridViewCustomButtonColumn btnColumn = new DataGridViewCustomButtonColumn();
       // name holds the localized header of the removed column, since Localize ran before the
-      // removal.
+      // removal; the new column takes it as its name and header.
       btnColumn.Name = name;
+      btnColumn.HeaderText = name;
       dataGridView1.Columns.Add(btnColumn);
     }
 
@@ -226,8 +227,11 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
       // Rule order is key order, so a move swaps the contents of the two DataRows while each row
       // keeps its own key. With keys 3 (rule A) and 4 (rule B), moving A down leaves key 3 holding
-      // B and key 4 holding A. Grid column 0 is left alone for the same reason.
+      // B and key 4 holding A, and A's parameter rows move to key 4. Grid column 0 is left alone
+      // for the same reason.
       dataGridView1.SuspendLayout();
+
+      swapParamSets(rowCurrent, rowNext);
 
       // swap row keys
       object[] currentRowValues = rowCurrent.ItemArray;
@@ -288,6 +292,8 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
       // exchange every other field.
       dataGridView1.SuspendLayout();
 
+      swapParamSets(rowCurrent, rowPrev);
+
       // swap row keys
       object[] currentRowValues = rowCurrent.ItemArray;
       currentRowValues[0] = nPreviousDataRowKey;
@@ -320,6 +326,28 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
       setChanged();
       dataGridView1.ResumeLayout();
+    }
+
+    /// <summary>
+    /// Parameter rows point at their config by key, so when two configs swap contents, each
+    /// rule's parameter rows move to the key that now holds that rule.
+    /// </summary>
+    private void swapParamSets(DataRow row1, DataRow row2)
+    {
+      Dictionary<DataRow, object> newConfigKeys = new Dictionary<DataRow, object>();
+      foreach (DataRow configRow in new DataRow[] { row1, row2 })
+      {
+        DataTable tableOfParams = m_currentDb.getRuleParamSetItemsTable((string)configRow["RuleInternalName"]);
+        if (tableOfParams == null)
+          continue;
+        foreach (DataRow dataRow in tableOfParams.Rows)
+        {
+          if (dataRow.RowState != DataRowState.Deleted && (int)dataRow["ConfigKey"] == (int)configRow["Key"])
+            newConfigKeys[dataRow] = (configRow == row1 ? row2 : row1)["Key"];
+        }
+      }
+      foreach (KeyValuePair<DataRow, object> pair in newConfigKeys)
+        pair.Key["ConfigKey"] = pair.Value;
     }
 
     private void delBtn_Click(object sender, EventArgs e)
@@ -623,10 +651,11 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
     /// <summary>
     /// The cast assumes only combo-box cells are edited; the handler works out the column from
-    /// CurrentCell.
+    /// CurrentCell. The grid reuses its editing control, so the handler is subscribed once.
     /// </summary>
     private void dataGridView1_EditingControlShowing(object sender, DataGridViewEditingControlShowingEventArgs e)
     {
+      ((ComboBox)e.Control).SelectedIndexChanged -= new EventHandler(ComboBox_SelectedIndexChanged);
       ((ComboBox)e.Control).SelectedIndexChanged += new EventHandler(ComboBox_SelectedIndexChanged);
     }
 

@@ -398,7 +398,9 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             if (e.Control.GetType() != typeof(DataGridViewComboBoxEditingControl) || dataGridView1.CurrentRow.Cells[3].Value == null)
                 return;
             DataGridViewComboBoxEditingControl cbox = (DataGridViewComboBoxEditingControl)e.Control;
-            // The editing control is shared across cells, so its items are rebuilt for each cell.
+            // The editing control is shared across cells, so its items are rebuilt for each cell,
+            // and the handler of an earlier edit is taken off first.
+            cbox.SelectedIndexChanged -= new EventHandler(ComboBox_SelectedIndexChanged);
             // The comment list read here is kept in m_dicCurCommentList so getCommentKey can turn
             // the chosen text back into a key.
             if (dataGridView1.CurrentCell.ColumnIndex == 4)// Comment

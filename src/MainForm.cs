@@ -1141,28 +1141,28 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 			
             string[] ErrorMsg;
 			if (!dbReaderUtility.isValidDatabase(dbAxx, out ErrorMsg))
-				return;
+				{ digistDatabase.DetachDatabase(dbAxx, false); return; }
 
             using (System.Data.Common.DbConnection connection = digistDatabase.CreateConnection(dmodelx.DBFile))
             {
                 dbReaderUtility.createJointTables(connection);
             }
 
-            fillData(ref dmodelx);
+            if (!fillData(ref dmodelx)) { digistDatabase.DetachDatabase(dbAxx, false); return; }
 
 
 			//Add to current database
 			int index = getCurrentDatabaseArrIdx(treeView1.SelectedNode);
             // The target is the database of the selected node. With no node or the root selected,
             // nothing is copied in.
-            if (index == -1) return;
+            if (index == -1) { digistDatabase.DetachDatabase(dbAxx, false); return; }
 
             // A project target with no reachable database gets one created, and slot 2 is filled
             // before copying.
             if (index == 2 && !isValidProjectDSN())
             {
                 if (!createProjectDatabase())
-                    return;
+                    { digistDatabase.DetachDatabase(dbAxx, false); return; }
             }
 
 			dsAdvanceRepo dd = dsAdvanceArray[index];
@@ -1240,12 +1240,12 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 			{
                 foreach (string table in ErrorMsg)
 				{
-                    if (!DbTools.createTable(table, ASRepository.eDatabase.kX, dbAxx)) return;
+                    if (!DbTools.createTable(table, ASRepository.eDatabase.kX, dbAxx)) { digistDatabase.DetachDatabase(dbAxx, false); return; }
 				}
 			}
 
 			int index = getCurrentDatabaseArrIdx(treeView1.SelectedNode);
-			if (index == -1) return;
+			if (index == -1) { digistDatabase.DetachDatabase(dbAxx, false); return; }
            
 			dsAdvanceRepo dSource = dsAdvanceArray[index];
             dsAdvanceRepo dTarget = new dsAdvanceRepo(ASRepository.eDatabase.kX, null, FilePath);
@@ -1259,7 +1259,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
             // The target is filled before anything is written to it. If it cannot be read, the
             // export stops with nothing written.
-            if (!fillData(ref dTarget)) return;
+            if (!fillData(ref dTarget)) { digistDatabase.DetachDatabase(dbAxx, false); return; }
 
             eTreeLevel eLevel = (eTreeLevel)treeView1.SelectedNode.Level;
             switch (eLevel)
@@ -1451,13 +1451,13 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
 		/// <summary>
 		/// Pending edits are written only while Apply is enabled. Settings are saved before the
-		/// form closes.
+		/// form closes; a write that fails keeps the form open with Apply enabled.
 		/// </summary>
 		private void btnOK_Click(object sender, EventArgs e)
 		{
 			m_ExitStatus = ExitStatus.eOk;
 
-			if (btnApply.Enabled) updateData();
+			if (btnApply.Enabled && !updateData()) return;
 
 
 			SaveUserSettings();
@@ -1474,11 +1474,12 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 		}		
 
 		/// <summary>
-		/// Once the edits are written, Use becomes available again.
+		/// Once the edits are written, Use becomes available again; a write that fails leaves
+		/// Apply enabled and Use off.
 		/// </summary>
 		private void btnApply_Click(object sender, EventArgs e)
 		{
-			updateData();
+			if (!updateData()) return;
 			btnApply.Enabled = false;
 			btnUse.Enabled = true;
 		}
@@ -1535,7 +1536,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                         if (!DbTools.createTable(sTableName, ASRepository.eDatabase.kProject, null))
                         {
                             bCreateSucceeded = false;
-                            m_bAstorAddinDatabaseCriticalError = true;
+                            m_bAstorProjectDatabaseCriticalError = true;
                             break;
                         }
                     }
@@ -1548,9 +1549,12 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             }
 
             // Fills slots 0 to nDatabaseCount - 1. Example: all three valid gives 3 and fills 0, 1
-            // and 2. A valid user database and no project database gives 2 and fills 0 and 1.
+            // and 2. A valid user database and no project database gives 2 and fills 0 and 1. A
+            // user database that did not count is passed over, so a valid project database still
+            // fills slot 2.
             for (int i = 0; i < nDatabaseCount; ++i)
             {
+                if (i == 1 && m_bAstorAddinDatabaseCriticalError) { ++nDatabaseCount; continue; }
                 using (System.Data.Common.DbConnection connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(dsAdvanceArray[i].Dsn))
                 {
                     dbReaderUtility.createJointTables(connection);
@@ -1837,10 +1841,11 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 		/// <summary>
 		/// Writes every loaded database back. Slot 0 is skipped when read-only, and slot 2 when no
 		/// project database is reachable. Example: a read-only kAdvance database and no project
-		/// database means only slot 1 is written.
+		/// database means only slot 1 is written. Returns false if any table failed to save.
 		/// </summary>
-		private void updateData()
+		private bool updateData()
 		{
+			bool succeeded = true;
 			int nIdxAxD = 0;
             int nMaxIdx = 3;
             if (dsAdvanceArray[0].ReadOnly)
@@ -1853,10 +1858,11 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 			{
                 using (System.Data.Common.DbConnection connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(dsAdvanceArray[nIdxAxD].Dsn))
                 {
-                    updateData(dsAdvanceArray[nIdxAxD], connection);
+                    succeeded &= updateData(dsAdvanceArray[nIdxAxD], connection);
                 }
                 ++nIdxAxD;
 			}		
+			return succeeded;
 		}
 
 		/// <summary>
@@ -2110,7 +2116,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 {
                     if (!DbTools.createTable(sTableName, ASRepository.eDatabase.kProject, null))
                     {
-                        m_bAstorAddinDatabaseCriticalError = true;
+                        m_bAstorProjectDatabaseCriticalError = true;
                         return false;
                     }
                 }

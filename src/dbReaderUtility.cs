@@ -770,8 +770,9 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 }
                 catch (Exception)
                 {
-                    // Any query error reports no dependencies.
-                    retVal = false;
+                    // Any query error reports a dependency, so nothing that may still be used is
+                    // deleted.
+                    retVal = true;
                 }
             }
             return retVal;

@@ -307,12 +307,13 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
         /// <summary>
         /// Writes each parameter set table back through whichever backend was chosen in the
-        /// constructor. A failure on one table is ignored and the remaining tables are still
-        /// written, so the caller gets no sign of partial failure. index is counted but never read.
+        /// constructor. A failure on one table does not stop the remaining tables; the first
+        /// failure is thrown once all are written. index is counted but never read.
         /// </summary>
         public void updateParamSetItemsTableArray()
         {
             int index = 0;
+            Exception failure = null;
             foreach (var arrTable in arrAutoConnectionParamSetItems)
             {
                 try
@@ -324,12 +325,16 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                     else
                         dbReaderUtility.Update(arrTable, DBFile);
                 }
-                catch (Exception)
+                catch (Exception exception)
                 {
+                    if (failure == null)
+                        failure = exception;
                 }
 
                 index++;
             }
+            if (failure != null)
+                throw failure;
         }
     }
 }
