@@ -436,16 +436,43 @@ namespace AutoConnectionConfig.Tests
             }
             Assert.Equal(2L, Host.Count(Host.User, "AutoConnectionCategories", "Profile = 1"));
 
+            Host.Sql(Host.User, "CREATE TRIGGER locked BEFORE DELETE ON AutoConnectionParamSetItems_BasePlate BEGIN SELECT RAISE(ABORT, 'locked'); END;");
             using (MainForm form = Host.OpenConfigurations(null))
             {
                 Host.Select(form, "User", "Standard", "Column base");
                 Host.Click(form, "deleteStripButton");
                 Button apply = Host.Get<Button>(form, "btnApply");
+                // A table that fails to save keeps Apply on, Use off and the dialog open.
+                apply.PerformClick();
+                Assert.True(apply.Enabled);
+                Assert.False(Host.Get<Button>(form, "btnUse").Enabled);
+                Host.Get<Button>(form, "btnOK").PerformClick();
+                Assert.True(form.Visible);
+
+                Host.Sql(Host.User, "DROP TRIGGER locked");
                 apply.PerformClick();
                 Assert.False(apply.Enabled);
                 Assert.True(Host.Get<Button>(form, "btnUse").Enabled);
                 Assert.Equal(1L, Host.Count(Host.User, "AutoConnectionCategories", "Profile = 1"));
+                Assert.Equal(0L, Host.Count(Host.User, "AutoConnectionParamSetItems_BasePlate"));
             }
+        }
+
+        [Fact]
+        public void MovingARuleTakesItsParameterRowsAlong()
+        {
+            Host.Fresh();
+            Host.SeedUser();
+            Host.Sql(Host.User, "INSERT INTO AutoConnectionParamSetItems_EndPlate VALUES (1, 1, 1, 'Gap', 1, '10', 1)");
+            using (MainForm form = Host.OpenConfigurations(null))
+            {
+                Host.Select(form, "User", "Standard", "Beam to column");
+                SelectRow(Grid(form, "ctrlCategory"), 0);
+                Host.Click(Host.Get<Category>(form, "ctrlCategory"), "downBtn");
+                Host.Get<Button>(form, "btnApply").PerformClick();
+            }
+            Assert.Equal("EndPlate", Host.Scalar(Host.User, "SELECT RuleInternalName FROM AutoConnectionConfig WHERE [Key] = 2"));
+            Assert.Equal(2, Host.Scalar(Host.User, "SELECT ConfigKey FROM AutoConnectionParamSetItems_EndPlate"));
         }
 
         [Fact]
@@ -496,6 +523,40 @@ namespace AutoConnectionConfig.Tests
             Assert.Equal(2L, Host.Count(Host.User, "AutoConnectionGeomConditions"));
             Assert.Equal(6L, Host.Count(Host.User, "AutoConnectionParamSetItems_BasePlate"));
             Assert.Equal(2L, Host.Count(Host.User, "AutoConnectionParamSetItems_BasePlate", "NameOnFiler = 'AnchorCount'"));
+        }
+
+        [Fact]
+        public void ACopyTakesAllSevenInputItemsAndPassesOverDeletedParameterRows()
+        {
+            string folder = Host.Fresh();
+            Host.Sql(Host.Rules, "INSERT INTO AutoConnectionInputObjects VALUES (3, 'Plate', 2, '-'); INSERT INTO AutoConnectionInputObjects VALUES (4, 'Bolt', 3, '-');"
+                + "INSERT INTO AutoConnectionInputObjects VALUES (5, 'Anchor', 3, '-'); INSERT INTO AutoConnectionInputSet VALUES (3, 'Five items', 'DSC', 5, 1, 2, 3, 4, 5, -1, -1);");
+            Host.SeedUser();
+            string project = DbTools.getProjectDatabasePath(Host.Drawing(folder, false));
+            using (MainForm form = Host.OpenConfigurations(Path.ChangeExtension(project, "dwg")))
+            {
+                Host.Select(form, "User", "Standard", "Column base");
+                Host.Answer<Copy>(dialog =>
+                {
+                    Host.Get<RadioButton>(dialog, "radioButton1").PerformClick();
+                    Type(dialog, "Base two");
+                });
+                Host.Click(form, "copyStripButton");
+                Host.Get<Button>(form, "btnApply").PerformClick();
+                Host.Select(form, "User", "Standard", "Column base");
+                Host.Click(form, "deleteStripButton");
+
+                Host.Select(form, "User", "Standard", "Base two");
+                Host.Answer<Copy>(dialog =>
+                {
+                    Host.Get<RadioButton>(dialog, "radioButton2").PerformClick();
+                    Type(dialog, "Base two");
+                });
+                Host.Click(form, "copyStripButton");
+                Host.Get<Button>(form, "btnApply").PerformClick();
+            }
+            Assert.Equal(1L, Host.Count(project, "AutoConnectionInputSet", "Items = 5 AND Item5 = (SELECT [Key] FROM AutoConnectionInputObjects WHERE RunName = 'Anchor') AND Item6 = -1"));
+            Assert.Equal(3L, Host.Count(project, "AutoConnectionParamSetItems_BasePlate", "ConfigKey = (SELECT [Key] FROM AutoConnectionConfig)"));
         }
     }
 }
