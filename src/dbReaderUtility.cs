@@ -578,14 +578,21 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
         /// <summary>
         /// Returns true with a null array when all required tables exist. Otherwise it returns
         /// false and the missing names in list order. The connection is opened here and must be
-        /// closed on entry.
+        /// closed on entry. A file that cannot be read as a database misses every table.
         /// </summary>
         private static bool FindMissingTables(DbConnection connection, out string[] _missingTables)
         {
             string sTableMissing = "";
-            connection.Open();
-            DataTable dtSchema = connection.GetSchema("Tables");
-            connection.Close();
+            DataTable dtSchema = new DataTable();
+            try
+            {
+                connection.Open();
+                dtSchema = connection.GetSchema("Tables");
+                connection.Close();
+            }
+            catch (SystemException)
+            {
+            }
 
             foreach (string table in m_tablesName)
             {

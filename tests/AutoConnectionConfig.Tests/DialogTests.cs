@@ -408,9 +408,14 @@ namespace AutoConnectionConfig.Tests
             string folder = Host.Fresh();
             string file = Path.Combine(folder, "rules.sqlite");
             File.Copy(Host.Rules, file);
+            string notADatabase = Path.Combine(folder, "notes.sqlite");
+            File.WriteAllText(notADatabase, "not a database");
             using (MainForm form = Host.OpenConfigurations(null))
             {
                 Host.Select(form, "User");
+                Host.AnswerFile(notADatabase);
+                Host.Click(form, "importStripButton");
+                Assert.Empty(Texts(Host.Get<TreeView>(form, "treeView1").Nodes[0].Nodes[1]));
                 Host.AnswerFile(file);
                 Host.Click(form, "importStripButton");
                 Assert.Equal(new[] { "Standard", "Filter" }, Texts(Host.Get<TreeView>(form, "treeView1").Nodes[0].Nodes[1]));
