@@ -1839,9 +1839,10 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 		}
 
 		/// <summary>
-		/// Writes every loaded database back. Slot 0 is skipped when read-only, and slot 2 when no
-		/// project database is reachable. Example: a read-only kAdvance database and no project
-		/// database means only slot 1 is written. Returns false if any table failed to save.
+		/// Writes every loaded database back. Slot 0 is skipped when read-only, slot 1 when the user
+		/// database could not be loaded, and slot 2 when no project database is reachable. Example:
+		/// a read-only kAdvance database and no project database means only slot 1 is written.
+		/// Returns false if any table failed to save.
 		/// </summary>
 		private bool updateData()
 		{
@@ -1856,6 +1857,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             }
 			while (nIdxAxD < nMaxIdx)
 			{
+                if (nIdxAxD == 1 && m_bAstorAddinDatabaseCriticalError) { ++nIdxAxD; continue; }
                 using (System.Data.Common.DbConnection connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(dsAdvanceArray[nIdxAxD].Dsn))
                 {
                     succeeded &= updateData(dsAdvanceArray[nIdxAxD], connection);
