@@ -409,7 +409,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             }
             else // Joint Settings
             {
-                if ((int)eLevel == 0)
+                if (eLevel == eTreeLevel.kRoot)
                 {
                     FillListView(curSel);
                     listView1.Show();
@@ -537,7 +537,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 			// already selected. Every menu handler acts on SelectedNode.
 			if (!e.Node.IsSelected) return;
 
-			if ((int)e.Button == (int)MouseButtons.Right)
+			if (e.Button == MouseButtons.Right)
 			{
 				treeMenuStrip.Show(treeView1, e.Location);
 			}
@@ -814,18 +814,18 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             int curSelIdx = getCurrentDatabaseArrIdx(curSel);
             if (curSelIdx == -1) return;
 
-            int destinationIdx = getIndexFromDateSource(eDestination);
+            int destinationIdx = getIndexFromDataSource(eDestination);
 
             dsAdvanceRepo dSource = dsAdvanceArray[curSelIdx];
             dsAdvanceRepo dDestination = dsAdvanceArray[destinationIdx];
 
             DeepCopy deepCopy = new DeepCopy(ref dSource);
 
-            int curSelectedCategoryKey = deepCopy.loadCategDepends(categoryKey, ref dSource);
+            int loadResult = deepCopy.loadCategDepends(categoryKey, ref dSource);
 
             // A result of 0 from the load step means there is nothing to copy; the destination is
             // left untouched.
-            if (curSelectedCategoryKey == 0) return;
+            if (loadResult == 0) return;
 
             int nCopyKey = deepCopy.writeCategDepends(ref dDestination, newCategoryName); // return the new key of category; 
             DataRow copyCategoryRow = dbReaderUtility.FindByKey(dsAdvanceArray[destinationIdx].AutoConnectionCategories, nCopyKey);
@@ -882,18 +882,18 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             int curSelIdx = getCurrentDatabaseArrIdx(curSel);
             if (curSelIdx == -1) return;
 
-            int destinationIdx = getIndexFromDateSource(eDestination);
+            int destinationIdx = getIndexFromDataSource(eDestination);
 
             dsAdvanceRepo dSource = dsAdvanceArray[curSelIdx];
             dsAdvanceRepo dDestination = dsAdvanceArray[destinationIdx];
 
             DeepCopy deepCopy = new DeepCopy(ref dSource);
 
-            int curSelectedProfileKey = deepCopy.loadProfileDepends(profileKey, ref dSource);
+            int loadResult = deepCopy.loadProfileDepends(profileKey, ref dSource);
 
             // A result of 0 from the load step means there is nothing to copy; the destination is
             // left untouched.
-            if (curSelectedProfileKey == 0) return;
+            if (loadResult == 0) return;
             
             int nCopyKey = deepCopy.writeProfileDepends(ref dDestination, newProfileName); // return the new key of profile;
             DataRow destinationProfileRow = dbReaderUtility.FindByKey(dsAdvanceArray[destinationIdx].AutoConnectionProfiles, nCopyKey);
@@ -1105,7 +1105,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 			OpenFileDialog dlgImport = new OpenFileDialog();
             dlgImport.CheckFileExists = true;
 
-            ASRepository.IDatabase digistDatabase = ASRepository.DatabaseFactory.CreateDatabase();
+            ASRepository.IDatabase database = ASRepository.DatabaseFactory.CreateDatabase();
 
             dlgImport.FileName = AppSettings.Default.ImportPath;
 
@@ -1127,7 +1127,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
             // Both the localized and the fixed filter use .mdb as a placeholder for the current
             // backend's extension. Example: with extension ext, "*.mdb" becomes "*.ext".
-            dlgImport.Filter = dlgImport.Filter.Replace(".mdb", "." + digistDatabase.GetDatabaseFileExtension());
+            dlgImport.Filter = dlgImport.Filter.Replace(".mdb", "." + database.GetDatabaseFileExtension());
 
             if (DialogResult.OK != dlgImport.ShowDialog())
 				return;	
@@ -1135,62 +1135,62 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 			string FilePath = dlgImport.FileName;
             AppSettings.Default.ImportPath = dlgImport.FileName;
 
-			ASRepository.DbFile dbAxx = new ASRepository.DbFile(FilePath);
+			ASRepository.DbFile dbFile = new ASRepository.DbFile(FilePath);
 
-            dsAdvanceRepo dmodelx = new dsAdvanceRepo(ASRepository.eDatabase.kX, null, FilePath);
+            dsAdvanceRepo dImport = new dsAdvanceRepo(ASRepository.eDatabase.kX, null, FilePath);
 			
-            string[] ErrorMsg;
-			if (!dbReaderUtility.isValidDatabase(dbAxx, out ErrorMsg))
-				{ digistDatabase.DetachDatabase(dbAxx, false); return; }
+            string[] missingTables;
+			if (!dbReaderUtility.isValidDatabase(dbFile, out missingTables))
+				{ database.DetachDatabase(dbFile, false); return; }
 
-            using (System.Data.Common.DbConnection connection = digistDatabase.CreateConnection(dmodelx.DBFile))
+            using (System.Data.Common.DbConnection connection = database.CreateConnection(dImport.DBFile))
             {
                 dbReaderUtility.createJointTables(connection);
             }
 
-            if (!fillData(ref dmodelx)) { digistDatabase.DetachDatabase(dbAxx, false); return; }
+            if (!fillData(ref dImport)) { database.DetachDatabase(dbFile, false); return; }
 
 
 			//Add to current database
 			int index = getCurrentDatabaseArrIdx(treeView1.SelectedNode);
             // The target is the database of the selected node. With no node or the root selected,
             // nothing is copied in.
-            if (index == -1) { digistDatabase.DetachDatabase(dbAxx, false); return; }
+            if (index == -1) { database.DetachDatabase(dbFile, false); return; }
 
             // A project target with no reachable database gets one created, and slot 2 is filled
             // before copying.
             if (index == 2 && !isValidProjectDSN())
             {
                 if (!createProjectDatabase())
-                    { digistDatabase.DetachDatabase(dbAxx, false); return; }
+                    { database.DetachDatabase(dbFile, false); return; }
             }
 
-			dsAdvanceRepo dd = dsAdvanceArray[index];
-            DeepCopy deepCopy = new DeepCopy(ref dmodelx);
+			dsAdvanceRepo dTarget = dsAdvanceArray[index];
+            DeepCopy deepCopy = new DeepCopy(ref dImport);
 
 
-            int profileKey = 1;
-            foreach (DataRow profileRow in dmodelx.AutoConnectionProfiles.Rows)
+            int loadResult = 1;
+            foreach (DataRow profileRow in dImport.AutoConnectionProfiles.Rows)
             {
                 
                 // Each profile of the imported file is copied into the target under its own name;
                 // a load result of 0 skips it. The same DeepCopy instance serves every profile,
                 // with resetCategories run after each write.
-                profileKey = deepCopy.loadProfileDepends((int)profileRow["Key"], ref dmodelx);
-                if (profileKey == 0) 
+                loadResult = deepCopy.loadProfileDepends((int)profileRow["Key"], ref dImport);
+                if (loadResult == 0) 
                     continue;
 
-                deepCopy.writeProfileDepends(ref dd, (string)profileRow["RunName"]);
+                deepCopy.writeProfileDepends(ref dTarget, (string)profileRow["RunName"]);
                 deepCopy.resetCategories();
             }
 
-            if (profileKey == 1)
+            if (loadResult == 1)
 			{
 				setChanged();
 				FillTreeView();
 			}
 
-            digistDatabase.DetachDatabase(dbAxx, false);
+            database.DetachDatabase(dbFile, false);
     }
 
 		private void exportStripButton_Click(object sender, EventArgs e){
@@ -1214,13 +1214,13 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 defFilter = true;
             }
 
-			ASRepository.IDatabase digistDatabase = ASRepository.DatabaseFactory.CreateDatabase();
+			ASRepository.IDatabase database = ASRepository.DatabaseFactory.CreateDatabase();
 
             if (defFilter)
                 dlgExportas.Filter = "Advance exports (*.mdb)|*.mdb"; 
 
 
-            dlgExportas.Filter = dlgExportas.Filter.Replace(".mdb", "." + digistDatabase.GetDatabaseFileExtension());
+            dlgExportas.Filter = dlgExportas.Filter.Replace(".mdb", "." + database.GetDatabaseFileExtension());
 
             if (DialogResult.OK != dlgExportas.ShowDialog())
                 return;	
@@ -1232,34 +1232,34 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             if (!createExportDb(FilePath))
 				return;
 
-			ASRepository.DbFile dbAxx = new ASRepository.DbFile(FilePath);
-			string[] ErrorMsg;
-			// isValidDatabase lists missing table names in ErrorMsg. Each is created, and the
+			ASRepository.DbFile dbFile = new ASRepository.DbFile(FilePath);
+			string[] missingTables;
+			// isValidDatabase lists missing table names in missingTables. Each is created, and the
 			// export stops at the first one that cannot be.
-			if (!dbReaderUtility.isValidDatabase(dbAxx, out ErrorMsg))
+			if (!dbReaderUtility.isValidDatabase(dbFile, out missingTables))
 			{
-                foreach (string table in ErrorMsg)
+                foreach (string table in missingTables)
 				{
-                    if (!DbTools.createTable(table, ASRepository.eDatabase.kX, dbAxx)) { digistDatabase.DetachDatabase(dbAxx, false); return; }
+                    if (!DbTools.createTable(table, ASRepository.eDatabase.kX, dbFile)) { database.DetachDatabase(dbFile, false); return; }
 				}
 			}
 
 			int index = getCurrentDatabaseArrIdx(treeView1.SelectedNode);
-			if (index == -1) { digistDatabase.DetachDatabase(dbAxx, false); return; }
+			if (index == -1) { database.DetachDatabase(dbFile, false); return; }
            
 			dsAdvanceRepo dSource = dsAdvanceArray[index];
             dsAdvanceRepo dTarget = new dsAdvanceRepo(ASRepository.eDatabase.kX, null, FilePath);
 
             DeepCopy deepCopy = new DeepCopy(ref dSource);
 
-            using (System.Data.Common.DbConnection connection = digistDatabase.CreateConnection(dbAxx))
+            using (System.Data.Common.DbConnection connection = database.CreateConnection(dbFile))
             {
                 dbReaderUtility.createJointTables(connection);
             }
 
             // The target is filled before anything is written to it. If it cannot be read, the
             // export stops with nothing written.
-            if (!fillData(ref dTarget)) { digistDatabase.DetachDatabase(dbAxx, false); return; }
+            if (!fillData(ref dTarget)) { database.DetachDatabase(dbFile, false); return; }
 
             eTreeLevel eLevel = (eTreeLevel)treeView1.SelectedNode.Level;
             switch (eLevel)
@@ -1268,14 +1268,14 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                     {
                         int profileKey = (int)treeView1.SelectedNode.Tag;
 
-                        int profileSelected = deepCopy.loadProfileDepends(profileKey, ref dSource);
+                        int loadResult = deepCopy.loadProfileDepends(profileKey, ref dSource);
 
-                        if (profileSelected != 0)
+                        if (loadResult != 0)
                         {
                             deepCopy.writeProfileDepends(ref dTarget, (string)treeView1.SelectedNode.Text);
 
                             //Update database, as we want to update the file here - constructor parameter may open database twice or three times..
-                            using (System.Data.Common.DbConnection connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(dbAxx))
+                            using (System.Data.Common.DbConnection connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(dbFile))
                             {
                                 // Export writes the file at once. Edits to the loaded databases
                                 // wait for Apply or OK.
@@ -1288,14 +1288,14 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                     {
                         int categoryKey = (int)treeView1.SelectedNode.Tag;
 
-                        int categorySelected = deepCopy.loadCategDepends(categoryKey, ref dSource);
+                        int loadResult = deepCopy.loadCategDepends(categoryKey, ref dSource);
 
-                        if (categorySelected != 0)
+                        if (loadResult != 0)
                         {
                             deepCopy.writeCategDepends(ref dTarget, (string)treeView1.SelectedNode.Text);
 
                             //Update database, as we want to update the file here - constructor parameter may open database twice or three times..
-                            using (System.Data.Common.DbConnection connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(dbAxx))
+                            using (System.Data.Common.DbConnection connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(dbFile))
                             {
                                 updateData(dTarget, connection);
                             }
@@ -1305,7 +1305,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             }
 
 
-            digistDatabase.DetachDatabase(dbAxx, false);
+            database.DetachDatabase(dbFile, false);
 
 		}
 
@@ -1324,11 +1324,11 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 			TreeNode curSel = treeView1.SelectedNode;
 			if (curSel == null) return;
 
-            int nWritable = getCurrentDatabaseArrIdx(curSel);
+            int index = getCurrentDatabaseArrIdx(curSel);
 			
-			if (nWritable == -1) return;
+			if (index == -1) return;
 
-            bool bReadOnly = dsAdvanceArray[nWritable].ReadOnly;
+            bool bReadOnly = dsAdvanceArray[index].ReadOnly;
 
             eTreeLevel eLevel = (eTreeLevel)curSel.Level;
 
@@ -1847,22 +1847,22 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 		private bool updateData()
 		{
 			bool succeeded = true;
-			int nIdxAxD = 0;
+			int index = 0;
             int nMaxIdx = 3;
             if (dsAdvanceArray[0].ReadOnly)
-                nIdxAxD = 1;
+                index = 1;
             if (!isValidProjectDSN())
             {
                 nMaxIdx = 2;
             }
-			while (nIdxAxD < nMaxIdx)
+			while (index < nMaxIdx)
 			{
-                if (nIdxAxD == 1 && m_bAstorAddinDatabaseCriticalError) { ++nIdxAxD; continue; }
-                using (System.Data.Common.DbConnection connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(dsAdvanceArray[nIdxAxD].Dsn))
+                if (index == 1 && m_bAstorAddinDatabaseCriticalError) { ++index; continue; }
+                using (System.Data.Common.DbConnection connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(dsAdvanceArray[index].Dsn))
                 {
-                    succeeded &= updateData(dsAdvanceArray[nIdxAxD], connection);
+                    succeeded &= updateData(dsAdvanceArray[index], connection);
                 }
-                ++nIdxAxD;
+                ++index;
 			}		
 			return succeeded;
 		}
@@ -2012,7 +2012,6 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 		/// </summary>
 		private static bool createExportDb(string _filePath)
 		{
-            bool bRval = false;
 			if (!System.IO.Path.IsPathRooted(_filePath))
 			{
 				return false;
@@ -2023,9 +2022,9 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 				string Source = ASSettingsUtils.AdvanceSteelDataPath;
 				if (string.IsNullOrEmpty(Source)) return false;
 
-                ASRepository.IDatabase digistDatabase = ASRepository.DatabaseFactory.CreateDatabase();
+                ASRepository.IDatabase database = ASRepository.DatabaseFactory.CreateDatabase();
 
-                Source += "\\Kernel\\Data\\model." + digistDatabase.GetDatabaseFileExtension();
+                Source += "\\Kernel\\Data\\model." + database.GetDatabaseFileExtension();
 
 				try
 				{
@@ -2033,7 +2032,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 				}
 				catch (System.Exception)
 				{
-                    return bRval;
+                    return false;
 				}
 
 
@@ -2085,21 +2084,21 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
         /// </summary>
         public bool createProjectDatabase()
         {
-            string projectDwgFullPath = DbTools.getProjectDatabasePath(DwgFullPathName);
-            ASRepository.IDatabase digistDatabase = ASRepository.DatabaseFactory.CreateDatabase();
+            string projectDbFullPath = DbTools.getProjectDatabasePath(DwgFullPathName);
+            ASRepository.IDatabase database = ASRepository.DatabaseFactory.CreateDatabase();
 
             //get file system path, look if the file already exists or create it..
-            if (!System.IO.File.Exists(projectDwgFullPath))
+            if (!System.IO.File.Exists(projectDbFullPath))
             {
                 string Source = ASSettingsUtils.AdvanceSteelDataPath;
                 if (string.IsNullOrEmpty(Source))
                     return false;
 
-                Source += "\\Kernel\\Data\\model."+digistDatabase.GetDatabaseFileExtension();
+                Source += "\\Kernel\\Data\\model."+database.GetDatabaseFileExtension();
 
                 try
                 {
-                    System.IO.File.Copy(Source, projectDwgFullPath);
+                    System.IO.File.Copy(Source, projectDbFullPath);
                 }
                 catch (System.Exception)
                 {
@@ -2108,7 +2107,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
             }
 
-            DbTools.registProject(projectDwgFullPath);
+            DbTools.registProject(projectDbFullPath);
 
             //now test if the file structure is ok?
             string[] vSchemaErrors;
@@ -2124,7 +2123,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 }
             }
 
-            using (System.Data.Common.DbConnection connection = digistDatabase.CreateConnection(ASRepository.eDatabase.kProject))
+            using (System.Data.Common.DbConnection connection = database.CreateConnection(ASRepository.eDatabase.kProject))
             {
                 dbReaderUtility.createJointTables(connection);
             }
@@ -2167,13 +2166,13 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
                 TreeNode node = tnodes[0];
 
-                foreach (TreeNode toClone in tnodes)
+                foreach (TreeNode foundNode in tnodes)
 				{
 					// Siblings may share a name; the one whose full path is part of the saved path
 					// is taken.
-					if (strFullPath.Contains( toClone.FullPath))
+					if (strFullPath.Contains( foundNode.FullPath))
 					{
-						node = toClone;
+						node = foundNode;
 						subSelNode = node;
 
 						break;
@@ -2246,7 +2245,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
         /// The inverse of getDataSourceFromIndex. kAdvance and any other value, such as kX, give
         /// slot 0.
         /// </summary>
-        private static int getIndexFromDateSource(ASRepository.eDatabase eDS)
+        private static int getIndexFromDataSource(ASRepository.eDatabase eDS)
         {
             int retVal = 0;
             switch (eDS)
