@@ -360,11 +360,11 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
       foreach (DataGridViewRow selectedRow in dataGridView1.SelectedRows)
       {
         int nDataRowKey = (int)selectedRow.Cells[0].Value;
-        DataRow dataRowToBeDelted = dbReaderUtility.FindByKey(m_currentDb.AutoConnectionConfig, nDataRowKey);
+        DataRow dataRowToBeDeleted = dbReaderUtility.FindByKey(m_currentDb.AutoConnectionConfig, nDataRowKey);
         // Delete marks the row Deleted so fillGrid skips it; a row added since the last accept is
         // removed outright.
-        if (dataRowToBeDelted != null)
-          dataRowToBeDelted.Delete();
+        if (dataRowToBeDeleted != null)
+          dataRowToBeDeleted.Delete();
 
         dataGridView1.Rows.Remove(selectedRow);
       }
@@ -506,11 +506,11 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
       // get the row id
       int nDataRowKey = (int)dataGridView1.CurrentRow.Cells[0].Value;
 
-      DataTable ruleParamSetItemsTable = m_currentDb.AutoConnectionConfig;
+      DataTable configTable = m_currentDb.AutoConnectionConfig;
       if (nDataRowKey <= -1) // not insert yet
         return;
 
-      DataRow configRow = dbReaderUtility.FindByKey(ruleParamSetItemsTable, nDataRowKey);
+      DataRow configRow = dbReaderUtility.FindByKey(configTable, nDataRowKey);
       if (configRow == null)
         return;
 

@@ -65,10 +65,10 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 ItemsDesc.deleteDependsNotUsedByOther(ref source);
             }
 
-            foreach (DataRow m_MyRow in m_MyRows)
+            foreach (DataRow myRow in m_MyRows)
             {
-                if (m_MyRow.RowState != DataRowState.Deleted )
-                    m_MyRow.Delete();
+                if (myRow.RowState != DataRowState.Deleted )
+                    myRow.Delete();
             }
 
             return res;

@@ -134,7 +134,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             this.Controls.Add(this.dataGridView1);
             this.Controls.Add(this.toolStrip1);
             this.Name = "JointsDefaultSettings";
-            this.VisibleChanged += new System.EventHandler(this.Category_VisibleChanged);
+            this.VisibleChanged += new System.EventHandler(this.JointsDefaultSettings_VisibleChanged);
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();

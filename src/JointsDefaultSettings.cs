@@ -86,7 +86,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
         /// Hiding drops the repository reference and the rows, so setData must be called again
         /// before each show. If the control is shown without it, the grid stays empty.
         /// </summary>
-        void Category_VisibleChanged(object sender, EventArgs e)
+        void JointsDefaultSettings_VisibleChanged(object sender, EventArgs e)
         {
             if (!Visible)
             {
