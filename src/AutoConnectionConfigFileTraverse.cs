@@ -69,7 +69,6 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             int nKey = findKeyForMyData(ref dest);
             if (nKey == -1)
             {
-                nKey = -1;
                 dbReaderUtility.getNextAvailableKey(dest.AutoConnectionModelRoles, out nKey);
 
                 int nItemsKey = m_ModelRolesSet.writeDepends(ref dest);
@@ -359,7 +358,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
         /// </summary>
         /// <param name="dest"></param>
         /// <returns></returns>
-        public int writeDepends(int nParentCotegKey, ref dsAdvanceRepo dest)
+        public int writeDepends(int nParentCategKey, ref dsAdvanceRepo dest)
         {
             int nKey = -1;
 
@@ -420,7 +419,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 owner = dbReaderUtility.ODBCOwnerKey;
 
                 dbReaderUtility.AddAutoConnectionConfigRow(dest.AutoConnectionConfig,
-                    nKey, (string)m_MyRow["RunName"], nParentCotegKey,
+                    nKey, (string)m_MyRow["RunName"], nParentCategKey,
                     nInpSetKey, nInpSetCondsKey, (string)m_MyRow["RuleInternalName"],
                     nObjectsOrderKey, owner
                     );
@@ -1269,11 +1268,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             // the new config key is still returned.
             if (ParamSetTable != null)
             {
-                int nAtKey = 22000;
-                // The out parameter replaces the initial value, so the starting key comes from the
-                // destination table.
-                dbReaderUtility.getNextAvailableKey(ParamSetTable, out nAtKey);
-
+                int nAtKey;
                 for (int i = 0; i < m_ItemsChild.Count; i++)
                 {
                     DataRow currentRow = (DataRow)m_ItemsChild[i];

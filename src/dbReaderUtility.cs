@@ -198,7 +198,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             {
                 return 0;
             }
-            int num = 0;
+            int rowsAffected = 0;
             IDatabase database = DatabaseFactory.CreateDatabase();
             using (DbConnection connection = database.CreateConnection(dbFile))
             {
@@ -216,12 +216,12 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                     // Deletes go first, then updates, then inserts. This keeps a deleted row and a
                     // newly added row with the same key from colliding, and row state changes
                     // after each batch.
-                    num += dbDataAdapter.Update(table.Select(null, null, DataViewRowState.Deleted));
-                    num += dbDataAdapter.Update(table.Select(null, null, DataViewRowState.ModifiedCurrent));
-                    num += dbDataAdapter.Update(table.Select(null, null, DataViewRowState.Added));
+                    rowsAffected += dbDataAdapter.Update(table.Select(null, null, DataViewRowState.Deleted));
+                    rowsAffected += dbDataAdapter.Update(table.Select(null, null, DataViewRowState.ModifiedCurrent));
+                    rowsAffected += dbDataAdapter.Update(table.Select(null, null, DataViewRowState.Added));
                 }
             }
-            return num;
+            return rowsAffected;
         }
         /// <summary>
         /// The order of the values must match the column order of the table, because ItemArray

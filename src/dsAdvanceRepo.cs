@@ -139,7 +139,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             AutoConnectionConfig = Database == null ? dbReaderUtility.ReadTable("AutoConnectionConfig", selectCommand, DBFile) : Database.ReadTable("AutoConnectionConfig", selectCommand);
 
             //define primary key column
-            AutoConnectionConfig.PrimaryKey = new DataColumn[1] { AutoConnectionConfig.Columns[0] }; ;
+            AutoConnectionConfig.PrimaryKey = new DataColumn[1] { AutoConnectionConfig.Columns[0] };
         }
         public void fillAutoConnectionRuleSettingsGeneral()
         {
@@ -308,11 +308,10 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
         /// <summary>
         /// Writes each parameter set table back through whichever backend was chosen in the
         /// constructor. A failure on one table does not stop the remaining tables; the first
-        /// failure is thrown once all are written. index is counted but never read.
+        /// failure is thrown once all are written.
         /// </summary>
         public void updateParamSetItemsTableArray()
         {
-            int index = 0;
             Exception failure = null;
             foreach (var arrTable in arrAutoConnectionParamSetItems)
             {
@@ -330,8 +329,6 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                     if (failure == null)
                         failure = exception;
                 }
-
-                index++;
             }
             if (failure != null)
                 throw failure;
