@@ -105,7 +105,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
         /// If this is called before the form loads, Copy_Load revalidates the name against the user
         /// names.
         /// </summary>
-        public void disableProjectCombo()
+        public void disableProjectDestination()
         {
             radioButton2.Enabled = false;
             radioButton1.Checked = true;

@@ -64,12 +64,12 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
             // This is a square for the icon: its side is the cell height minus 3, it is centred
             // horizontally and sits 1 pixel below the top. For a 100x22 cell at X=0, it is 19x19
             // at X = 0 + 50 - 11 = 39.
-            Rectangle new_cellBounds = new Rectangle();
+            Rectangle iconBounds = new Rectangle();
 
-            new_cellBounds.Height = cellBounds.Height - 3;
-            new_cellBounds.Width = cellBounds.Height - 3;
-            new_cellBounds.X = cellBounds.X + cellBounds.Width / 2 - cellBounds.Height / 2;
-            new_cellBounds.Y = cellBounds.Y + 1;
+            iconBounds.Height = cellBounds.Height - 3;
+            iconBounds.Width = cellBounds.Height - 3;
+            iconBounds.X = cellBounds.X + cellBounds.Width / 2 - cellBounds.Height / 2;
+            iconBounds.Y = cellBounds.Y + 1;
 
             // A disabled cell paints everything itself and returns, so base.Paint never runs for
             // it.
@@ -109,7 +109,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
                 // Disabled cells get the error icon, and enabled cells get the WinLogo icon, both
                 // in the same square over the button.
-                graphics.DrawIcon(SystemIcons.Error, new_cellBounds);
+                graphics.DrawIcon(SystemIcons.Error, iconBounds);
                 return;
             }
 
@@ -117,7 +117,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                 rowIndex, elementState, value, formattedValue,
                 errorText, cellStyle, advancedBorderStyle, paintParts);
 
-            graphics.DrawIcon(SystemIcons.WinLogo, new_cellBounds);
+            graphics.DrawIcon(SystemIcons.WinLogo, iconBounds);
         }
 
     }

@@ -15,8 +15,8 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
     {
         public static void registProject(string strDatabaseFullPathName)
         {
-            var obj = new DSCROOTSCOMLib.Project();
-            obj.registProject(strDatabaseFullPathName);
+            var project = new DSCROOTSCOMLib.Project();
+            project.registProject(strDatabaseFullPathName);
         }
 
         /// given path to one of the drawings of the project, We get the full name of database

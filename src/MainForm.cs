@@ -925,8 +925,8 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 			eTreeLevel eLevel = (eTreeLevel)curSel.Level;
             Dictionary<int, string> lstProfileNames;
             DataTable dTable;
-            Dictionary<int, string> lstValidProfileNames;
-            DataTable dTableValid;
+            Dictionary<int, string> lstProjectProfileNames;
+            DataTable dProjectTable;
             Copy dlgCopyProfile;
 
             switch( eLevel )
@@ -949,26 +949,26 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                     }
 
 
-                    lstValidProfileNames = new Dictionary<int, string>();
+                    lstProjectProfileNames = new Dictionary<int, string>();
 
                     //read available profile name (project user database)
-                    dTableValid = dsAdvanceArray[2].AutoConnectionProfiles;
-                    if (dTableValid != null)
+                    dProjectTable = dsAdvanceArray[2].AutoConnectionProfiles;
+                    if (dProjectTable != null)
                     {
-                        foreach (DataRow dRow in dTableValid.Rows)
+                        foreach (DataRow dRow in dProjectTable.Rows)
                         {
                             if (dRow.RowState == DataRowState.Deleted) continue;
 
-                            lstValidProfileNames.Add((int)dRow["Key"], (string)dRow["RunName"]);
+                            lstProjectProfileNames.Add((int)dRow["Key"], (string)dRow["RunName"]);
                         }
                     }
 
-                    dlgCopyProfile = new Copy(lstProfileNames, lstValidProfileNames, curSel.Text);
+                    dlgCopyProfile = new Copy(lstProfileNames, lstProjectProfileNames, curSel.Text);
                     dlgCopyProfile.Text = strActionCopyProfile;
                     // When the drawing has no project database path, the project destination
                     // cannot be chosen.
                     if (DbTools.getProjectDatabasePath(DwgFullPathName) == null)
-                        dlgCopyProfile.disableProjectCombo();
+                        dlgCopyProfile.disableProjectDestination();
 
 
                     if (DialogResult.OK == dlgCopyProfile.ShowDialog())
@@ -994,10 +994,10 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                     Dictionary<int, string> lstCategoryNames = new Dictionary<int, string>();
 
                     //read available profile name (advance user database)
-                    DataTable jTable = dsAdvanceArray[1].AutoConnectionCategories;
-                    if (jTable != null)
+                    DataTable dCategoryTable = dsAdvanceArray[1].AutoConnectionCategories;
+                    if (dCategoryTable != null)
                     {
-                        foreach (DataRow dRow in jTable.Rows)
+                        foreach (DataRow dRow in dCategoryTable.Rows)
                         {
                             if (dRow.RowState == DataRowState.Deleted) continue;
 
@@ -1006,24 +1006,24 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
                     }
 
 
-                    Dictionary<int, string> lstValidCategoryNames = new Dictionary<int, string>();
+                    Dictionary<int, string> lstProjectCategoryNames = new Dictionary<int, string>();
 
                     //read available profile name (project user database)
-                    DataTable jTableValid = dsAdvanceArray[2].AutoConnectionCategories;
-                    if (jTableValid != null)
+                    DataTable dProjectCategoryTable = dsAdvanceArray[2].AutoConnectionCategories;
+                    if (dProjectCategoryTable != null)
                     {
-                        foreach (DataRow dRow in jTableValid.Rows)
+                        foreach (DataRow dRow in dProjectCategoryTable.Rows)
                         {
                             if (dRow.RowState == DataRowState.Deleted) continue;
 
-                            lstValidCategoryNames.Add((int)dRow["Key"], (string)dRow["RunName"]);
+                            lstProjectCategoryNames.Add((int)dRow["Key"], (string)dRow["RunName"]);
                         }
                     }
 
-                    Copy dlgCopyCategory = new Copy(lstCategoryNames, lstValidCategoryNames, curSel.Text);
+                    Copy dlgCopyCategory = new Copy(lstCategoryNames, lstProjectCategoryNames, curSel.Text);
                     dlgCopyCategory.Text = strActionCopyCategory;
                     if (DbTools.getProjectDatabasePath(DwgFullPathName) == null)
-                        dlgCopyCategory.disableProjectCombo();
+                        dlgCopyCategory.disableProjectDestination();
 
 
                     if (DialogResult.OK == dlgCopyCategory.ShowDialog())
