@@ -1272,7 +1272,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
                         if (loadResult != 0)
                         {
-                            deepCopy.writeProfileDepends(ref dTarget, (string)treeView1.SelectedNode.Text);
+                            deepCopy.writeProfileDepends(ref dTarget, treeView1.SelectedNode.Text);
 
                             //Update database, as we want to update the file here - constructor parameter may open database twice or three times..
                             using (System.Data.Common.DbConnection connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(dbFile))
@@ -1292,7 +1292,7 @@ namespace Autodesk.AdvanceSteel.AutoConnectionConfig
 
                         if (loadResult != 0)
                         {
-                            deepCopy.writeCategDepends(ref dTarget, (string)treeView1.SelectedNode.Text);
+                            deepCopy.writeCategDepends(ref dTarget, treeView1.SelectedNode.Text);
 
                             //Update database, as we want to update the file here - constructor parameter may open database twice or three times..
                             using (System.Data.Common.DbConnection connection = ASRepository.DatabaseFactory.CreateDatabase().CreateConnection(dbFile))
